@@ -14,6 +14,11 @@ namespace Plugin.App.Services
 
         private GeneralTerminalInfo _generalTerminalInfo;
 
+        public PluginConfigurationService(GeneralTerminalInfo generalTerminalInfo, string folder) : base(folder)
+        {
+            _generalTerminalInfo = generalTerminalInfo;
+        }
+
         /// <summary>
         /// The sale point falls back to Guid.Empty when the terminal has no restaurant department.
         /// </summary>

@@ -1,0 +1,9 @@
+namespace Plugin.App.Enums
+{
+    public enum QueueType
+    {
+        CreateCoupon,
+        UpdateCoupon,
+        RefundCoupon
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Plugin.App.Exceptions
+{
+    public class CancelOperationException : Exception
+    {
+    }
+}

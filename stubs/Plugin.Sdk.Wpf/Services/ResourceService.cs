@@ -1,0 +1,26 @@
+// Stand-in for the plug-in maker's SDK (WPF part): the brushes that the plug-in's windows use.
+using System.Windows;
+using System.Windows.Media;
+
+namespace Plugin.Sdk.Wpf.Services
+{
+    public abstract class ResourceService
+    {
+        public ResourceDictionary Resources { get; } = new ResourceDictionary();
+
+        protected abstract bool IsDarkTheme { get; }
+
+        public void Load()
+        {
+            Resources["BackgroundBrush"] = Frozen(IsDarkTheme ? Colors.Black : Colors.White);
+            Resources["ForegroundBrush"] = Frozen(IsDarkTheme ? Colors.White : Colors.Black);
+        }
+
+        private static Brush Frozen(Color color)
+        {
+            var brush = new SolidColorBrush(color);
+            brush.Freeze();
+            return brush;
+        }
+    }
+}

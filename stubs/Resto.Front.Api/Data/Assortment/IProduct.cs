@@ -1,0 +1,16 @@
+// Stand-in for the host's plug-in API.
+using System;
+
+namespace Resto.Front.Api.Data.Assortment
+{
+    public interface IProduct
+    {
+        Guid Id { get; }
+
+        string Name { get; }
+
+        string Number { get; }
+
+        IProductScale Scale { get; }
+    }
+}

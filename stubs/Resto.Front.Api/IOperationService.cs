@@ -1,0 +1,30 @@
+// Stand-in for the host's plug-in API: the host's operations that the plug-in calls.
+using System;
+using System.Collections.Generic;
+using Resto.Front.Api.Data.Assortment;
+using Resto.Front.Api.Data.Common;
+using Resto.Front.Api.Data.Orders;
+using Resto.Front.Api.Data.Security;
+using Resto.Front.Api.Editors;
+
+namespace Resto.Front.Api
+{
+    public interface IOperationService
+    {
+        IEditSession CreateEditSession();
+
+        void SubmitChanges(IEditSession editSession, ICredentials credentials);
+
+        IProduct GetProductById(Guid productId);
+
+        IReadOnlyList<IProduct> GetAllProducts();
+
+        IReadOnlyList<IProduct> GetHostMenu();
+
+        string TryGetOrderExternalDataByKey(IOrder order, string key);
+
+        ICredentials AuthenticateByPin(string pin);
+
+        Terminal GetHostTerminal();
+    }
+}
