@@ -1,5 +1,4 @@
-// Stand-in for the IdGen package: ids from the milliseconds since 1970 (41 bits), a generator id
-// (10 bits) and a sequence within the millisecond (12 bits).
+// Stand-in for the IdGen package: ids of milliseconds, a generator id (10 bits), a sequence (12).
 using System;
 
 namespace IdGen
@@ -14,9 +13,6 @@ namespace IdGen
             _generatorId = generatorId & 0x3FF;
         }
 
-        /// <summary>
-        /// Within one millisecond, or after the clock went back, the id is the last one plus one.
-        /// </summary>
         public long CreateId()
         {
             lock (this)

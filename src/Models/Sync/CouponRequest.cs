@@ -2,9 +2,6 @@ using System;
 
 namespace Plugin.App.Models.Sync
 {
-    /// <summary>
-    /// A change to a coupon for the coupon server; the queue item's type says which.
-    /// </summary>
     public class CouponRequest
     {
         public Guid CouponId { get; set; }

@@ -12,15 +12,8 @@ namespace Plugin.Sdk.Wpf.Services
 
         public void Load()
         {
-            Resources["BackgroundBrush"] = Frozen(IsDarkTheme ? Colors.Black : Colors.White);
-            Resources["ForegroundBrush"] = Frozen(IsDarkTheme ? Colors.White : Colors.Black);
-        }
-
-        private static Brush Frozen(Color color)
-        {
-            var brush = new SolidColorBrush(color);
-            brush.Freeze();
-            return brush;
+            Resources["BackgroundBrush"] = IsDarkTheme ? Brushes.Black : Brushes.White;
+            Resources["ForegroundBrush"] = IsDarkTheme ? Brushes.White : Brushes.Black;
         }
     }
 }

@@ -7,6 +7,6 @@ namespace Plugin.Sdk.Extensions
     {
         public static T GetObjectFromJson<T>(this string json) => JsonConvert.DeserializeObject<T>(json);
 
-        public static string ToJson(this object value, Formatting formatting = Formatting.None) => JsonConvert.SerializeObject(value, formatting);
+        public static string ToJson(this object value, Formatting formatting) => JsonConvert.SerializeObject(value, formatting);
     }
 }

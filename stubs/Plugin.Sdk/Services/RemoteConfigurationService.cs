@@ -16,18 +16,16 @@ namespace Plugin.Sdk.Services
 
         protected abstract string ConfigFileName { get; }
 
-        public T Config { get; private set; }
-
         protected abstract T GetDefaultConfig();
 
         public T Load()
         {
             var path = Path.Combine(_folder, ConfigFileName);
-            if (File.Exists(path)) return Config = File.ReadAllText(path).GetObjectFromJson<T>();
+            if (File.Exists(path)) return File.ReadAllText(path).GetObjectFromJson<T>();
 
-            Config = GetDefaultConfig();
-            File.WriteAllText(path, Config.ToJson(Formatting.Indented));
-            return Config;
+            var config = GetDefaultConfig();
+            File.WriteAllText(path, config.ToJson(Formatting.Indented));
+            return config;
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the host's plug-in API: changes to orders, applied on SubmitChanges.
+// Stand-in for the host's plug-in API.
 using Resto.Front.Api.Data.Assortment;
 using Resto.Front.Api.Data.Orders;
 

@@ -1,4 +1,4 @@
-// Stand-in for the host's plug-in API: what signing in gives.
+// Stand-in for the host's plug-in API.
 namespace Resto.Front.Api.Data.Security
 {
     public interface ICredentials

@@ -1,4 +1,4 @@
-// Stand-in for the host's plug-in API: the host's operations that the plug-in calls.
+// Stand-in for the host's plug-in API: what the host hands the plug-in it creates.
 using System;
 using System.Collections.Generic;
 using Resto.Front.Api.Data.Assortment;
@@ -26,5 +26,27 @@ namespace Resto.Front.Api
         ICredentials AuthenticateByPin(string pin);
 
         Terminal GetHostTerminal();
+    }
+
+    public interface INotificationService
+    {
+        IObservable<OrderBarcodeScan> BarcodeScanned { get; }
+
+        IObservable<BillPrinting> BillPrinting { get; }
+
+        IObservable<IOrder> OrderPaid { get; }
+
+        IObservable<IOrder> OrderRefunded { get; }
+    }
+
+    public interface IFrontPlugin : IDisposable
+    {
+    }
+
+    public static class PluginContext
+    {
+        public static IOperationService Operations { get; set; }
+
+        public static INotificationService Notifications { get; set; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the host's plug-in API.
+// Stand-in for the host's plug-in API: products.
 using System;
 
 namespace Resto.Front.Api.Data.Assortment
@@ -12,5 +12,14 @@ namespace Resto.Front.Api.Data.Assortment
         string Number { get; }
 
         IProductScale Scale { get; }
+    }
+
+    public interface IProductScale
+    {
+        IProductSize DefaultSize { get; }
+    }
+
+    public interface IProductSize
+    {
     }
 }
