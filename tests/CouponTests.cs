@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using LazyCache;
+using Plugin.App.Enums;
 using Plugin.App.Interfaces;
 using Plugin.App.Models;
 using Plugin.App.Models.Client;
 using Plugin.App.Services;
+using Plugin.Sdk.Extensions;
 using Resto.Front.Api;
 using Resto.Front.Api.Data.Orders;
 using Resto.Front.Api.Data.Security;
@@ -17,7 +19,7 @@ using Xunit;
 namespace Plugin.App.Tests
 {
     /// <summary>
-    /// The scan on the in-memory host; this class stands in for the WPF windows and ticks every position.
+    /// Jobs on the in-memory host; this class stands in for the WPF windows and ticks every position.
     /// </summary>
     public class CouponTests : IViewService
     {
@@ -31,6 +33,7 @@ namespace Plugin.App.Tests
         public CouponTests()
         {
             File.Delete(_database);
+            File.Delete(Path.Combine(Folder, "coupon_service_conf.json"));
             using (var storage = new StorageService(_database))
             {
                 var campaign = new MarketingCampaign { Id = Guid.NewGuid(), IsActive = true, TriggerPosition = { ["1"] = 2 }, RedeemPosition = { "2", "3" } };
@@ -41,6 +44,8 @@ namespace Plugin.App.Tests
             _host.AddProduct("1", "Coffee");
             _host.AddProduct("2", "Refill");
             _host.AddProduct("3", "Other bar's refill", onMenu: false);
+            PluginContext.Operations = _host;
+            PluginContext.Notifications = _host;
             _order = _host.CreateOrder();
         }
 
@@ -50,6 +55,43 @@ namespace Plugin.App.Tests
         {
             var names = _service.AddPositionToOrder(positions.Where(x => x.IsSelected = true).ToList(), order, os);
             return new AddPositionResult { ProductName = names, UsageAmount = names.Count };
+        }
+
+        private CouponStatus Status(string qrcode, params QueueType[] queued)
+        {
+            using (var storage = new StorageService(_database))
+            {
+                Assert.Equal(queued, storage.Queue.FindAll().Select(x => x.Type).OrderBy(x => x).ToArray());
+                return storage.Coupons.FindAll().Single(x => "cpn::" + x.Number == qrcode).Status;
+            }
+        }
+
+        [Fact]
+        public void Plugin_PrintsCoupon_RecordsUseOnPayment_AndGivesItBackOnRefund()
+        {
+            string qrcode;
+            using (new CouponPlugin())
+            {
+                _host.AddItem(_order, "1");
+                Assert.Null(_host.PrintBill(_order).Element("center"));
+                _host.AddItem(_order, "1");
+                qrcode = _host.PrintBill(_order).Element("center").Element("qrcode").Value;
+                var config = File.ReadAllText(Path.Combine(Folder, "coupon_service_conf.json")).GetObjectFromJson<PluginConfiguration>();
+                Assert.Equal(_host.GetHostTerminal().Id, config.TerminalId);
+                Assert.Equal(Guid.Empty, config.SalePointId);
+                _host.AddItem(_order, "2");
+                _order.ExternalData["CouponExtData"] = $"{{\"CouponNumber\":\"{qrcode.Substring(5)}\",\"UsageAmount\":1}}";
+                _host.PayOrder(_order);
+            }
+
+            Assert.Equal(CouponStatus.Redeemed, Status(qrcode, QueueType.CreateCoupon, QueueType.UpdateCoupon));
+            using (new CouponPlugin())
+            {
+                _host.RefundOrder(_order);
+            }
+
+            _host.PayOrder(_order);
+            Assert.Equal(CouponStatus.Issued, Status(qrcode, QueueType.CreateCoupon, QueueType.UpdateCoupon, QueueType.RefundCoupon));
         }
 
         [Fact]
