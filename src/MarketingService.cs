@@ -143,7 +143,7 @@ namespace Plugin.App.Services
 
                     // Goes to the first guest, or none if the order has no guests, at the
                     // product's default size if it has one.
-                    var newItem = orderEditSession.AddOrderProductItem(1, product, order, order.Guests?.FirstOrDefault(), product?.Scale?.DefaultSize);
+                    var newItem = orderEditSession.AddOrderProductItem(1, product, order, order.Guests?.FirstOrDefault(), product.Scale?.DefaultSize);
                     orderEditSession.ChangeOrderItemComment("refill", order, newItem);
                     
                     list.Add(product.Name);
@@ -303,11 +303,7 @@ namespace Plugin.App.Services
         {
             var positions = order.GetPositionList();
 
-            var result = _syncService.MarketingCampaigns.FirstOrDefault(x => x.IsActive && x.TriggerPosition.All(trigger => positions.TryGetValue(trigger.Key, out var quantity) && quantity >= trigger.Value));
-
-            if (result == null) return null;
-
-            return result;
+            return _syncService.MarketingCampaigns.FirstOrDefault(x => x.IsActive && x.TriggerPosition.All(trigger => positions.TryGetValue(trigger.Key, out var quantity) && quantity >= trigger.Value));
         }
 
         /// <summary>
