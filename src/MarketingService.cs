@@ -150,7 +150,7 @@ namespace Plugin.App.Services
                 }
                 catch (Exception e)
                 {
-                    _logger.Error(e, "[{view}] failed add position {name}", "AddPositionToOrder", item.Name);
+                    _logger.Error(e, "[{method}] failed add position {name}", "AddPositionToOrder", item.Name);
                 }
             }
 
@@ -203,7 +203,7 @@ namespace Plugin.App.Services
         {
             var coupon = _syncService.Coupons.FirstOrDefault(x => x.Number.ToLower().Equals(couponNumber.ToLower()));
 
-            _logger.Information("[{method}] marked update coupon {@coupon}", "UsageCoupon", coupon);
+            _logger.Information("[{method}] marked update coupon {@coupon}", "RefundCoupon", coupon);
 
             if (coupon != null)
             {
@@ -312,23 +312,23 @@ namespace Plugin.App.Services
         /// </summary>
         public XElement GetCouponChequeData(IOrder order, Guid marketingCampaignId)
         {
-            var recipe = new XElement("center");
+            var receipt = new XElement("center");
 
             var marketingCampaign = _syncService.MarketingCampaigns.FirstOrDefault(x => x.Id == marketingCampaignId && x.IsActive);
 
             if (marketingCampaign == null)
-                return recipe;
+                return receipt;
 
-            recipe.Add(new XElement("line"));
+            receipt.Add(new XElement("line"));
 
             if (!string.IsNullOrWhiteSpace(marketingCampaign.Description))
             {
                 // "%t" becomes the local time 24 hours ahead, formatted dd-MM-yyyy HH:mm.
-                recipe.Add(new XElement("wrap", marketingCampaign.Description.Replace("%t", DateTime.Now.AddDays(1).ToString("dd-MM-yyyy HH:mm"))));
+                receipt.Add(new XElement("wrap", marketingCampaign.Description.Replace("%t", DateTime.Now.AddDays(1).ToString("dd-MM-yyyy HH:mm"))));
             }
-            recipe.Add(new XElement("qrcode",  new XAttribute("size", "normal"), new XAttribute("correction", "medium"), new XAttribute("align", "center"), $"cpn::{_syncService.CreateCoupon(order, marketingCampaign.Id)}"));
+            receipt.Add(new XElement("qrcode",  new XAttribute("size", "normal"), new XAttribute("correction", "medium"), new XAttribute("align", "center"), $"cpn::{_syncService.CreateCoupon(order, marketingCampaign.Id)}"));
 
-            return recipe;
+            return receipt;
         }
 
         public void Dispose()
