@@ -19,7 +19,7 @@ using Xunit;
 namespace Plugin.App.Tests
 {
     /// <summary>
-    /// Jobs on the in-memory host; this class stands in for the WPF windows and ticks every position.
+    /// The plug-in on the in-memory host; this class stands in for the WPF windows and ticks every position.
     /// </summary>
     public class CouponTests : IViewService
     {
